@@ -1,0 +1,325 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Video;
+using Vuforia;
+using Xunit;
+
+public class CardHandlerTests : SceneTest
+{
+    const string VideoUrl = "http://videos.example/card.mp4";
+
+    /// <summary>A card as the Unity scene holds it: its trackable, handler, music and child models.</summary>
+    sealed class Card
+    {
+        public TrackableBehaviour trackable;
+        public AudioSource music;
+        public GameObject silent, video, baseModel, model, jidan, bian;
+
+        public void Send(string method, string text)
+        {
+            trackable.gameObject.SendMessage(method, text);
+        }
+
+        /// <summary>Each model's name with the clip it plays, "-" for hidden.</summary>
+        public string Screen()
+        {
+            return string.Join(" ", new[] { silent, video, baseModel, model, jidan, bian }
+                .Select(m => m.name + ":" + (m.activeSelf ? Playing(m) ?? "shown" : "-")));
+        }
+    }
+
+    /// <summary>The handler's card, its public fields wired by name as the Inspector does, after one frame.</summary>
+    static Card Build<T>(string blessingClip, string talkingClip) where T : MonoBehaviour, new()
+    {
+        Player.Reset();
+        var card = new GameObject("card");
+        var c = new Card { trackable = card.AddComponent<TrackableBehaviour>() };
+        c.trackable.TrackableName = "fuka";
+        T handler = card.AddComponent<T>();
+        c.music = card.AddComponent<AudioSource>();
+        c.silent = Model("silent", card, typeof(T).GetField("mSilentMode") != null, "health_youxian", "health_hudongshuohua");
+        c.video = Model("video", card, false);
+        c.video.AddComponent<VideoPlaybackBehaviour>();
+        c.baseModel = Model("base", card, false, "to_zhufu", "health_zhufu", "health_hudongshuohua", "health_youxian", "to_normal");
+        c.model = Model("model", card, false, blessingClip, talkingClip);
+        c.jidan = Model("jidan", card, false, "health_jidan");
+        c.bian = Model("bian", card, false, "health_bian");
+        foreach (FieldInfo field in typeof(T).GetFields())
+        {
+            string name = field.Name;
+            field.SetValue(handler, name == "music" ? c.music : name.Contains("Silent") ? c.silent : name.Contains("Video") ? c.video
+                : name.Contains("Jidan") ? c.jidan : name.Contains("Bian") ? c.bian
+                : name.Contains("HealthBase") || name == "mHealthAnimationDealPrefab" ? c.baseModel : (object)c.model);
+        }
+        Player.Frame();
+        return c;
+    }
+
+    static Card Build(string handler)
+    {
+        switch (handler)
+        {
+            case "Health": return Build<DefaultTrackableEventHandlerHealth>("health_zhufu", "health_hudongshuohua");
+            case "Bussiness": return Build<DefaultTrackableEventHandlerBussiness>("business_zhufu", "business_hudongshuohua");
+            case "Love": return Build<DefaultTrackableEventHandlerLove>("love_zhufu", "love_hudongshuohua");
+            case "Wealth": return Build<DefaultTrackableEventHandlerWealth>("wealth_zhufu", "wealth_hudongshuohua");
+            case "Wisdom": return Build<DefaultTrackableEventHandlerWisdom>("wisdom_zhufu", "wisdom_fudongshuohua");
+            case "Wisdow": return Build<DefaultTrackableEventHandlerWisdow>("wisdom_zhufu", "wisdom_fudongshuohua");
+            default: return Build<DefaultTrackableEventHandlerAll>("health_zhufu", "health_hudongshuohua");
+        }
+    }
+
+    /// <summary>Found, the blessing, a voice, a video and lost, as the card handlers share them.</summary>
+    static void Journey(Card c, int type, bool ownModel, string blessingClip, string talkingClip)
+    {
+        GameObject cardModel = ownModel ? c.model : c.baseModel;
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Assert.False(c.silent.activeSelf);
+        Assert.Equal("health_youxian", Playing(c.baseModel));
+        Assert.Equal("toActivity(fukaType, " + type + ")", Calls.Last());
+
+        c.Send("AndroidtoUnity", "2");
+        Assert.Equal("to_zhufu", Playing(c.baseModel));
+        Player.Run(1.1f);
+        Assert.Equal(blessingClip, Playing(cardModel));
+        Player.Run(1.8f);
+        Assert.Equal("toActivity(fukaType, " + type + ")", Calls.Last());
+        Player.Run(0.2f);
+        Assert.Equal("toActivity(fukaTypeGetZhufu, " + type + ")", Calls.Last());
+
+        c.Send("transmitParameter", "1&" + Wav("voice", 3f));
+        Player.Frame();
+        Assert.Equal("voice", c.music.clip.name);
+        Assert.True(c.music.isPlaying);
+        Player.Run(2.9f);
+        Assert.Equal(talkingClip, Playing(cardModel));
+        Player.Run(0.2f);
+        Assert.Equal("to_normal", Playing(c.baseModel));
+        Player.Run(1f);
+        Assert.Equal("health_youxian", Playing(c.baseModel));
+        Assert.False(ownModel && c.model.activeSelf);
+
+        c.Send("transmitParameter", "3&" + VideoUrl);
+        Assert.Equal(VideoUrl, c.video.GetComponent<VideoPlayer>().url);
+        Assert.True(c.video.GetComponent<VideoPlayer>().isPlaying);
+        Assert.False(c.baseModel.activeSelf);
+
+        c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
+        Assert.EndsWith("video:- base:- model:- jidan:- bian:-", c.Screen());
+        Assert.Equal("toActivity(fukaLost, " + type + ")", Calls.Last());
+    }
+
+    [Fact]
+    public void HealthCard()
+    {
+        Journey(Build("Health"), 1, false, "health_zhufu", "health_hudongshuohua");
+    }
+
+    [Fact]
+    public void BusinessCard()
+    {
+        Journey(Build("Bussiness"), 2, true, "business_zhufu", "business_hudongshuohua");
+    }
+
+    [Fact]
+    public void LoveCard()
+    {
+        Journey(Build("Love"), 3, true, "love_zhufu", "love_hudongshuohua");
+    }
+
+    [Fact]
+    public void WealthCard()
+    {
+        Journey(Build("Wealth"), 4, true, "wealth_zhufu", "wealth_hudongshuohua");
+    }
+
+    [Fact]
+    public void WisdomCard()
+    {
+        Journey(Build("Wisdom"), 5, true, "wisdom_zhufu", "wisdom_fudongshuohua");
+    }
+
+    [Fact]
+    public void WisdowCard()
+    {
+        Journey(Build("Wisdow"), 5, true, "wisdom_zhufu", "wisdom_fudongshuohua");
+    }
+
+    [Fact]
+    public void AllCard()
+    {
+        Card c = Build("All");
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Assert.Equal("health_youxian", Playing(c.baseModel));
+        Assert.Empty(Calls);
+
+        c.Send("AndroidtoUnity", "2");
+        Assert.Equal("health_zhufu", Playing(c.baseModel));
+        Assert.Equal(new[] { "toActivity(fukaType, 1)" }, Calls);
+
+        c.Send("transmitParameter", "2&" + Wav("voice", 3f));
+        Player.Frame();
+        Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
+        Assert.True(c.music.isPlaying);
+        Player.Run(3.1f);
+        Assert.Equal("health_youxian", Playing(c.baseModel));
+
+        c.Send("transmitParameter", "5&" + VideoUrl);
+        Assert.Equal(VideoUrl, c.video.GetComponent<VideoPlayer>().url);
+        Assert.False(c.baseModel.activeSelf);
+
+        c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
+        Assert.False(c.baseModel.GetComponent<Renderer>().enabled);
+        Assert.Single(Calls);
+    }
+
+    [Theory]
+    [InlineData("Health")]
+    [InlineData("Bussiness")]
+    [InlineData("Love")]
+    [InlineData("Wealth")]
+    [InlineData("Wisdom")]
+    public void SilentModelAnswersWhileNoCardIsSeen(string handler)
+    {
+        Card c = Build(handler);
+        c.Send("AndroidtoUnity", "1");
+        Assert.Equal("health_hudongshuohua", Playing(c.silent));
+        c.Send("AndroidtoUnity", "5");
+        Assert.Equal("silent:health_youxian video:- base:- model:- jidan:- bian:-", c.Screen());
+    }
+
+    [Theory]
+    [InlineData("Health")]
+    [InlineData("Bussiness")]
+    [InlineData("Love")]
+    [InlineData("Wealth")]
+    [InlineData("Wisdom")]
+    [InlineData("Wisdow")]
+    public void IntroductionTimeline(string handler)
+    {
+        Card c = Build(handler);
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        c.Send("AndroidtoUnity", "4");
+        Assert.Equal("silent:- video:- base:- model:- jidan:health_jidan bian:health_bian", c.Screen());
+        Player.Run(5.9f);
+        Assert.False(c.music.isPlaying);
+        Player.Run(0.2f);
+        Assert.Equal("FenroZaIntroduce", c.music.clip.name);
+        Assert.True(c.music.isPlaying);
+        Player.Run(2.8f);
+        Assert.False(c.baseModel.activeSelf);
+        Player.Run(0.2f);
+        Assert.Equal("silent:- video:- base:health_hudongshuohua model:- jidan:- bian:-", c.Screen());
+        Player.Run(56.8f);
+        Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
+        Player.Run(0.2f);
+        Assert.Equal("health_youxian", Playing(c.baseModel));
+    }
+
+    [Theory]
+    [InlineData("Health")]
+    [InlineData("Love")]
+    [InlineData("Wealth")]
+    [InlineData("Wisdom")]
+    [InlineData("Wisdow")]
+    [InlineData("All")]
+    public void SongPlaysWithTheTalkingLoop(string handler)
+    {
+        Card c = Build(handler);
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        c.Send("AndroidtoUnity", "3");
+        Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
+        Assert.Equal("1990", c.music.clip.name);
+        Assert.True(c.music.isPlaying);
+    }
+
+    [Theory]
+    [InlineData("Health")]
+    [InlineData("Bussiness")]
+    [InlineData("Love")]
+    [InlineData("Wealth")]
+    [InlineData("Wisdom")]
+    [InlineData("Wisdow")]
+    [InlineData("All")]
+    public void UnknownModeStopsTheMusicAndNothingElse(string handler)
+    {
+        Card c = Build(handler);
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        c.Send("transmitParameter", "1&" + Wav("voice", 3f));
+        Player.Frame();
+        string screen = c.Screen();
+        int calls = Calls.Count;
+
+        c.Send("AndroidtoUnity", "9");
+
+        Assert.False(c.music.isPlaying);
+        Assert.Equal(screen, c.Screen());
+        Assert.Equal(calls, Calls.Count);
+    }
+
+    [Theory]
+    [InlineData("Health")]
+    [InlineData("Bussiness")]
+    [InlineData("Love")]
+    [InlineData("Wealth")]
+    [InlineData("Wisdom")]
+    [InlineData("Wisdow")]
+    [InlineData("All")]
+    public void ParameterWithoutSeparatorThrowsAndChangesNothing(string handler)
+    {
+        Card c = Build(handler);
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        string screen = c.Screen();
+        int calls = Calls.Count;
+
+        c.Send("transmitParameter", "1");
+        Player.Run(1f);
+
+        Assert.StartsWith("IndexOutOfRangeException", Debug.lines.Last());
+        Assert.Equal(screen, c.Screen());
+        Assert.Equal(calls, Calls.Count);
+    }
+
+    static GameObject On<T>() where T : MonoBehaviour, new()
+    {
+        return new GameObject("card").AddComponent<T>().gameObject;
+    }
+
+    [Fact]
+    public void ModelBundlesLandUnderTheImageTarget()
+    {
+        string bundle = Path.Combine(Path.GetTempPath(), "w2s_character.unity3d");
+        File.WriteAllText(bundle, "bundle");
+        string url = new Uri(bundle).AbsoluteUri;
+        foreach (Func<GameObject> handler in new Func<GameObject>[] {
+            On<DefaultTrackableEventHandlerHealth>, On<DefaultTrackableEventHandlerBussiness>, On<DefaultTrackableEventHandlerLove>,
+            On<DefaultTrackableEventHandlerWealth>, On<DefaultTrackableEventHandlerWisdom>, On<DefaultTrackableEventHandlerWisdow>,
+            On<DefaultTrackableEventHandlerAll>, On<DefaultTrackableEventHandlerBainian>, On<DefaultTrackableEventHandlerQingrenjie> })
+        {
+            Player.Reset();
+            var target = new GameObject("ImageTarget");
+            target.transform.position = new Vector3(1f, 2f, 3f);
+            new GameObject("show").AddComponent<ModelShow>();
+            GameObject card = handler();
+
+            card.SendMessage("LoadMainGameObject", url);
+            Player.Run(0.1f);
+            GameObject first = GameObject.Find("w2s_character(Clone)");
+            Assert.Same(target.transform, first.transform.parent);
+            Assert.Equal(target.transform.position, first.transform.position);
+            Assert.Equal(new Vector3(1f, 1f, 1f), first.transform.localScale);
+
+            first.SetActive(false);
+            target.transform.position = new Vector3(4f, 5f, 6f);
+            card.SendMessage("LoadMainCacheGameObject", url);
+            Player.Run(0.1f);
+            GameObject second = GameObject.Find("w2s_character(Clone)");
+            Assert.NotSame(first, second);
+            Assert.Same(target.transform, second.transform.parent);
+            Assert.Equal(target.transform.position, second.transform.position);
+        }
+    }
+}
