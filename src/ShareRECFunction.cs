@@ -93,6 +93,7 @@ public class ShareRECFunction : ShareREC
 
     public void onClick()
     {
+        WindowShow = !WindowShow;
     }
 
 }
