@@ -103,7 +103,8 @@ namespace UnityEngine
         static float Angle(float radians)
         {
             float degrees = radians / Deg;
-            return degrees < 0 ? degrees + 360f : degrees;
+            degrees = degrees < 0 ? degrees + 360f : degrees;
+            return degrees >= 360f ? degrees - 360f : degrees;
         }
 
         N.Quaternion ToNumerics()
