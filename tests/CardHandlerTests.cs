@@ -11,12 +11,18 @@ public class CardHandlerTests : SceneTest
 {
     const string VideoUrl = "http://videos.example/card.mp4";
 
+    public static readonly TheoryData<string> EveryHandler = new TheoryData<string>
+    {
+        "Health", "Bussiness", "Love", "Wealth", "Wisdom", "Wisdow", "All"
+    };
+
     /// <summary>A card as the Unity scene holds it: its trackable, handler, music and child models.</summary>
     sealed class Card
     {
         public TrackableBehaviour trackable;
         public AudioSource music;
         public GameObject silent, video, baseModel, model, jidan, bian;
+        public string blessingClip, talkingClip;
 
         public void Send(string method, string text)
         {
@@ -36,7 +42,7 @@ public class CardHandlerTests : SceneTest
     {
         Player.Reset();
         var card = new GameObject("card");
-        var c = new Card { trackable = card.AddComponent<TrackableBehaviour>() };
+        var c = new Card { trackable = card.AddComponent<TrackableBehaviour>(), blessingClip = blessingClip, talkingClip = talkingClip };
         c.trackable.TrackableName = "fuka";
         T handler = card.AddComponent<T>();
         c.music = card.AddComponent<AudioSource>();
@@ -73,8 +79,16 @@ public class CardHandlerTests : SceneTest
     }
 
     /// <summary>Found, the blessing, a voice, a video and lost, as the card handlers share them.</summary>
-    static void Journey(Card c, int type, bool ownModel, string blessingClip, string talkingClip)
+    [Theory]
+    [InlineData("Health", 1, false)]
+    [InlineData("Bussiness", 2, true)]
+    [InlineData("Love", 3, true)]
+    [InlineData("Wealth", 4, true)]
+    [InlineData("Wisdom", 5, true)]
+    [InlineData("Wisdow", 5, true)]
+    public void CardJourney(string handler, int type, bool ownModel)
     {
+        Card c = Build(handler);
         GameObject cardModel = ownModel ? c.model : c.baseModel;
         c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
         Assert.False(c.silent.activeSelf);
@@ -84,7 +98,7 @@ public class CardHandlerTests : SceneTest
         c.Send("AndroidtoUnity", "2");
         Assert.Equal("to_zhufu", Playing(c.baseModel));
         Player.Run(1.1f);
-        Assert.Equal(blessingClip, Playing(cardModel));
+        Assert.Equal(c.blessingClip, Playing(cardModel));
         Player.Run(1.8f);
         Assert.Equal("toActivity(fukaType, " + type + ")", Calls.Last());
         Player.Run(0.2f);
@@ -95,7 +109,7 @@ public class CardHandlerTests : SceneTest
         Assert.Equal("voice", c.music.clip.name);
         Assert.True(c.music.isPlaying);
         Player.Run(2.9f);
-        Assert.Equal(talkingClip, Playing(cardModel));
+        Assert.Equal(c.talkingClip, Playing(cardModel));
         Player.Run(0.2f);
         Assert.Equal("to_normal", Playing(c.baseModel));
         Player.Run(1f);
@@ -110,42 +124,6 @@ public class CardHandlerTests : SceneTest
         c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
         Assert.EndsWith("video:- base:- model:- jidan:- bian:-", c.Screen());
         Assert.Equal("toActivity(fukaLost, " + type + ")", Calls.Last());
-    }
-
-    [Fact]
-    public void HealthCard()
-    {
-        Journey(Build("Health"), 1, false, "health_zhufu", "health_hudongshuohua");
-    }
-
-    [Fact]
-    public void BusinessCard()
-    {
-        Journey(Build("Bussiness"), 2, true, "business_zhufu", "business_hudongshuohua");
-    }
-
-    [Fact]
-    public void LoveCard()
-    {
-        Journey(Build("Love"), 3, true, "love_zhufu", "love_hudongshuohua");
-    }
-
-    [Fact]
-    public void WealthCard()
-    {
-        Journey(Build("Wealth"), 4, true, "wealth_zhufu", "wealth_hudongshuohua");
-    }
-
-    [Fact]
-    public void WisdomCard()
-    {
-        Journey(Build("Wisdom"), 5, true, "wisdom_zhufu", "wisdom_fudongshuohua");
-    }
-
-    [Fact]
-    public void WisdowCard()
-    {
-        Journey(Build("Wisdow"), 5, true, "wisdom_zhufu", "wisdom_fudongshuohua");
     }
 
     [Fact]
@@ -198,25 +176,13 @@ public class CardHandlerTests : SceneTest
     [InlineData("Wealth")]
     [InlineData("Wisdom")]
     [InlineData("Wisdow")]
-    public void IntroductionTimeline(string handler)
+    public void IntroductionOnFour(string handler)
     {
         Card c = Build(handler);
         c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
         c.Send("AndroidtoUnity", "4");
-        Assert.Equal("silent:- video:- base:- model:- jidan:health_jidan bian:health_bian", c.Screen());
-        Player.Run(5.9f);
-        Assert.False(c.music.isPlaying);
-        Player.Run(0.2f);
-        Assert.Equal("FenroZaIntroduce", c.music.clip.name);
-        Assert.True(c.music.isPlaying);
-        Player.Run(2.8f);
-        Assert.False(c.baseModel.activeSelf);
-        Player.Run(0.2f);
-        Assert.Equal("silent:- video:- base:health_hudongshuohua model:- jidan:- bian:-", c.Screen());
-        Player.Run(56.8f);
-        Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
-        Player.Run(0.2f);
-        Assert.Equal("health_youxian", Playing(c.baseModel));
+        Assert.False(c.silent.activeSelf || c.video.activeSelf || c.model.activeSelf);
+        AssertIntroduction(c.music, c.baseModel, c.jidan, c.bian);
     }
 
     [Theory]
@@ -237,13 +203,7 @@ public class CardHandlerTests : SceneTest
     }
 
     [Theory]
-    [InlineData("Health")]
-    [InlineData("Bussiness")]
-    [InlineData("Love")]
-    [InlineData("Wealth")]
-    [InlineData("Wisdom")]
-    [InlineData("Wisdow")]
-    [InlineData("All")]
+    [MemberData(nameof(EveryHandler))]
     public void UnknownModeStopsTheMusicAndNothingElse(string handler)
     {
         Card c = Build(handler);
@@ -261,13 +221,7 @@ public class CardHandlerTests : SceneTest
     }
 
     [Theory]
-    [InlineData("Health")]
-    [InlineData("Bussiness")]
-    [InlineData("Love")]
-    [InlineData("Wealth")]
-    [InlineData("Wisdom")]
-    [InlineData("Wisdow")]
-    [InlineData("All")]
+    [MemberData(nameof(EveryHandler))]
     public void ParameterWithoutSeparatorThrowsAndChangesNothing(string handler)
     {
         Card c = Build(handler);

@@ -63,21 +63,6 @@ public class LauncherTests : SceneTest
         Assert.False(launcher.mBaseCameraJidan.activeSelf);
 
         launcher.gameObject.SendMessage("AndroidtoUnity", "4");
-        Assert.Equal("health_jidan", Playing(launcher.mBaseCameraJidan));
-        Assert.Equal("health_bian", Playing(launcher.mBaseCameraBian));
-        Player.Run(5.9f);
-        Assert.False(launcher.music.isPlaying);
-        Player.Run(0.2f);
-        Assert.Equal("FenroZaIntroduce", launcher.music.clip.name);
-        Assert.True(launcher.music.isPlaying);
-        Player.Run(2.8f);
-        Assert.False(launcher.mBaseCameraAnimationDealPrefab.activeSelf);
-        Player.Run(0.2f);
-        Assert.Equal("health_hudongshuohua", Playing(launcher.mBaseCameraAnimationDealPrefab));
-        Assert.False(launcher.mBaseCameraJidan.activeSelf || launcher.mBaseCameraBian.activeSelf);
-        Player.Run(56.8f);
-        Assert.Equal("health_hudongshuohua", Playing(launcher.mBaseCameraAnimationDealPrefab));
-        Player.Run(0.2f);
-        Assert.Equal("health_youxian", Playing(launcher.mBaseCameraAnimationDealPrefab));
+        AssertIntroduction(launcher.music, launcher.mBaseCameraAnimationDealPrefab, launcher.mBaseCameraJidan, launcher.mBaseCameraBian);
     }
 }

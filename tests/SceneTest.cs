@@ -50,6 +50,31 @@ public abstract class SceneTest
             : null;
     }
 
+    /// <summary>
+    /// The introduction that mode "4" has just started: egg and bean at once, the voice at 6 s,
+    /// the base model talking at 9 s with egg and bean hidden, idle at 66 s.
+    /// </summary>
+    protected static void AssertIntroduction(AudioSource music, GameObject baseModel, GameObject jidan, GameObject bian)
+    {
+        Assert.Equal("health_jidan", Playing(jidan));
+        Assert.Equal("health_bian", Playing(bian));
+        Assert.False(baseModel.activeSelf);
+        Player.Run(5.9f);
+        Assert.False(music.isPlaying);
+        Player.Run(0.2f);
+        Assert.Equal("FenroZaIntroduce", music.clip.name);
+        Assert.True(music.isPlaying);
+        Player.Run(2.8f);
+        Assert.False(baseModel.activeSelf);
+        Player.Run(0.2f);
+        Assert.Equal("health_hudongshuohua", Playing(baseModel));
+        Assert.False(jidan.activeSelf || bian.activeSelf);
+        Player.Run(56.8f);
+        Assert.Equal("health_hudongshuohua", Playing(baseModel));
+        Player.Run(0.2f);
+        Assert.Equal("health_youxian", Playing(baseModel));
+    }
+
     /// <summary>A silent WAV file of that length, as a file:// URL.</summary>
     protected static string Wav(string name, float seconds)
     {

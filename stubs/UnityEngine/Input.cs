@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
         Escape,
         Home
     }
@@ -15,9 +14,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Stationary
     }
 
     public struct Touch

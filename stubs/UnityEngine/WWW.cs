@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, byte[]> cache = new Dictionary<string, byte[]>();
         static readonly HttpClient http = new HttpClient();
         readonly string mUrl;
+        readonly byte[] mBytes;
         AssetBundle mBundle;
 
         public WWW(string url) : this(url, Read(url))
@@ -22,10 +23,8 @@ namespace UnityEngine
         WWW(string url, byte[] bytes)
         {
             mUrl = url;
-            this.bytes = bytes;
+            mBytes = bytes;
         }
-
-        public byte[] bytes { get; private set; }
 
         public AssetBundle assetBundle
         {
@@ -34,7 +33,7 @@ namespace UnityEngine
 
         public AudioClip GetAudioClip(bool threeD, bool stream)
         {
-            return AudioClip.FromWav(FileName(), bytes);
+            return AudioClip.FromWav(FileName(), mBytes);
         }
 
         /// <summary>Reuses what was read before for the same URL and version.</summary>

@@ -22,10 +22,9 @@ namespace Vuforia
         }
 
         readonly List<ITrackableEventHandler> mHandlers = new List<ITrackableEventHandler>();
+        Status mStatus;
 
         public string TrackableName { get; set; }
-
-        public Status CurrentStatus { get; private set; }
 
         public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
         {
@@ -35,8 +34,8 @@ namespace Vuforia
         /// <summary>Host call: sets a new status and tells each handler the previous and the new one.</summary>
         public void SetStatus(Status status)
         {
-            Status previous = CurrentStatus;
-            CurrentStatus = status;
+            Status previous = mStatus;
+            mStatus = status;
             foreach (ITrackableEventHandler handler in mHandlers.ToArray())
             {
                 try
