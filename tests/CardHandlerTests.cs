@@ -16,6 +16,11 @@ public class CardHandlerTests : SceneTest
         "Health", "Bussiness", "Love", "Wealth", "Wisdom", "Wisdow", "All"
     };
 
+    public static readonly TheoryData<string> HandlersWithEggAndBean = new TheoryData<string>
+    {
+        "Health", "Bussiness", "Love", "Wealth", "Wisdom", "Wisdow"
+    };
+
     /// <summary>A card as the Unity scene holds it: its trackable, handler, music and child models.</summary>
     sealed class Card
     {
@@ -169,20 +174,32 @@ public class CardHandlerTests : SceneTest
         Assert.Equal("silent:health_youxian video:- base:- model:- jidan:- bian:-", c.Screen());
     }
 
-    [Theory]
-    [InlineData("Health")]
-    [InlineData("Bussiness")]
-    [InlineData("Love")]
-    [InlineData("Wealth")]
-    [InlineData("Wisdom")]
-    [InlineData("Wisdow")]
-    public void IntroductionOnFour(string handler)
+    /// <summary>The card seen, then the host's "4".</summary>
+    static Card Introducing(string handler)
     {
         Card c = Build(handler);
         c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
         c.Send("AndroidtoUnity", "4");
+        return c;
+    }
+
+    [Theory]
+    [MemberData(nameof(HandlersWithEggAndBean))]
+    public void IntroductionOnFour(string handler)
+    {
+        Card c = Introducing(handler);
         Assert.False(c.silent.activeSelf || c.video.activeSelf || c.model.activeSelf);
         AssertIntroduction(c.music, c.baseModel, c.jidan, c.bian);
+    }
+
+    [Theory]
+    [MemberData(nameof(HandlersWithEggAndBean))]
+    public void FiveCancelsTheIntroductionAndItsModels(string handler)
+    {
+        Card c = Introducing(handler);
+        Player.Run(0.5f);
+        c.Send("AndroidtoUnity", "5");
+        Assert.Equal("silent:- video:- base:health_youxian model:- jidan:- bian:-", c.Screen());
     }
 
     [Theory]

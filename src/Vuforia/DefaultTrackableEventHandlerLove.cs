@@ -378,6 +378,8 @@ namespace Vuforia
 			else if (functionType.Equals("5"))
 			{
 				if (isDiscernFuka) {
+					mHealthAnimationJidan.SetActive (false);
+					mHealthAnimationBian.SetActive (false);
 					mLoveVideo.SetActive (false);
 					mLoveAnimationDealPrefab.SetActive (false);
 					mHealthBaseAnimationDealPrefab.SetActive (true);
