@@ -46,6 +46,7 @@ public class Launcher : MonoBehaviour
         // Only the exact string "true" acts; any other value is ignored.
         if (isTrue.Equals("true"))
         {
+            StopAllCoroutines();
             if (music.isPlaying)
             {
                 music.Stop();
@@ -74,6 +75,7 @@ public class Launcher : MonoBehaviour
 
     public void AndroidtoUnity(string functionType)
     {
+        StopAllCoroutines();
         if (music.isPlaying)
         {
             music.Stop();
@@ -84,8 +86,7 @@ public class Launcher : MonoBehaviour
             mBaseCameraJidan.GetComponent<Animation>().CrossFade("health_jidan");
             mBaseCameraBian.SetActive(true);
             mBaseCameraBian.GetComponent<Animation>().CrossFade("health_bian");
-            // Each "4" message starts a new timeline, and any earlier one keeps running alongside
-            // it.
+            // Each "4" message starts a new timeline; any earlier one was stopped above.
             StartCoroutine(IntroduceVoice());
         }
     }

@@ -68,13 +68,18 @@ public class Move : MonoBehaviour
             }
             if (Input.touchCount > 1)
             {
-                if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
+                // A new pinch starts from its own finger pair.
+                if (Input.GetTouch(1).phase == TouchPhase.Began)
+                {
+                    oldPosition1 = Input.GetTouch(0).position;
+                    oldPosition2 = Input.GetTouch(1).position;
+                }
+                else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
                 {
                     Vector2 tempPosition1 = Input.GetTouch(0).position;
 
                     Vector2 tempPosition2 = Input.GetTouch(1).position;
-                    // Compares finger spacing with the pair stored on the last moving frame, which
-                    // on a new pinch is the previous gesture's last pair.
+                    // Compares finger spacing with the pair stored on the last frame.
                     if (isEnlarge(oldPosition1, oldPosition2, tempPosition1, tempPosition2))
                     {
 

@@ -9,7 +9,7 @@ using Xunit;
 
 public class CardHandlerTests : SceneTest
 {
-    const string VideoUrl = "http://videos.example/card.mp4";
+    const string VideoUrl = "http://videos.example/card.mp4?size=720&lang=zh";
 
     public static readonly TheoryData<string> EveryHandler = new TheoryData<string>
     {
@@ -83,7 +83,10 @@ public class CardHandlerTests : SceneTest
         }
     }
 
-    /// <summary>Found, the blessing, a voice, a video and lost, as the card handlers share them.</summary>
+    /// <summary>
+    /// Found, the blessing, a voice that a move to extended tracking leaves playing, a video, lost,
+    /// and found again in the blessing the host chose, as the card handlers share them.
+    /// </summary>
     [Theory]
     [InlineData("Health", 1, false)]
     [InlineData("Bussiness", 2, true)]
@@ -112,6 +115,7 @@ public class CardHandlerTests : SceneTest
         c.Send("transmitParameter", "1&" + Wav("voice", 3f));
         Player.Frame();
         Assert.Equal("voice", c.music.clip.name);
+        c.trackable.SetStatus(TrackableBehaviour.Status.EXTENDED_TRACKED);
         Assert.True(c.music.isPlaying);
         Player.Run(2.9f);
         Assert.Equal(c.talkingClip, Playing(cardModel));
@@ -129,6 +133,9 @@ public class CardHandlerTests : SceneTest
         c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
         Assert.EndsWith("video:- base:- model:- jidan:- bian:-", c.Screen());
         Assert.Equal("toActivity(fukaLost, " + type + ")", Calls.Last());
+
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Assert.Equal("to_zhufu", Playing(c.baseModel));
     }
 
     [Fact]
@@ -146,8 +153,9 @@ public class CardHandlerTests : SceneTest
         c.Send("transmitParameter", "2&" + Wav("voice", 3f));
         Player.Frame();
         Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
+        c.trackable.SetStatus(TrackableBehaviour.Status.EXTENDED_TRACKED);
         Assert.True(c.music.isPlaying);
-        Player.Run(3.1f);
+        Player.Run(4.1f);
         Assert.Equal("health_youxian", Playing(c.baseModel));
 
         c.Send("transmitParameter", "5&" + VideoUrl);
@@ -157,6 +165,14 @@ public class CardHandlerTests : SceneTest
         c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
         Assert.False(c.baseModel.GetComponent<Renderer>().enabled);
         Assert.Single(Calls);
+
+        // Mode "1" is kept: the loss tells the host, and the next find talks again.
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        c.Send("AndroidtoUnity", "1");
+        c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
+        Assert.Equal("toActivity(fukaLost, true)", Calls.Last());
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Assert.Equal("health_hudongshuohua", Playing(c.baseModel));
     }
 
     [Theory]
@@ -200,6 +216,33 @@ public class CardHandlerTests : SceneTest
         Player.Run(0.5f);
         c.Send("AndroidtoUnity", "5");
         Assert.Equal("silent:- video:- base:health_youxian model:- jidan:- bian:-", c.Screen());
+        Player.Run(10f);
+        Assert.Equal("silent:- video:- base:health_youxian model:- jidan:- bian:-", c.Screen());
+    }
+
+    [Theory]
+    [MemberData(nameof(HandlersWithEggAndBean))]
+    public void VideoCancelsTheIntroductionAndItsModels(string handler)
+    {
+        Card c = Introducing(handler);
+        Player.Run(1f);
+        c.Send("transmitParameter", "3&" + VideoUrl);
+        Player.Run(10f);
+        Assert.Equal("silent:- video:shown base:- model:- jidan:- bian:-", c.Screen());
+    }
+
+    [Theory]
+    [MemberData(nameof(EveryHandler))]
+    public void SecondVoiceCancelsTheFirst(string handler)
+    {
+        Card c = Build(handler);
+        c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
+        c.Send("transmitParameter", "1&" + Wav("first", 3f));
+        Player.Run(1f);
+        c.Send("transmitParameter", "2&" + Wav("second", 3f));
+        Player.Run(2.5f);
+        Assert.Equal("second", c.music.clip.name);
+        Assert.Equal(c.talkingClip, Playing(handler == "Health" || handler == "All" ? c.baseModel : c.model));
     }
 
     [Theory]

@@ -34,7 +34,10 @@ public class GreetingCardTests : SceneTest
         return c;
     }
 
-    /// <summary>The greeting's timeline from a find, a find that restarts it, and a loss that stops it.</summary>
+    /// <summary>
+    /// The greeting's timeline from a find, which a move to extended tracking leaves running, a
+    /// find after a loss that restarts it, and a loss that stops it.
+    /// </summary>
     static void Greeting(Card c, int type, string greetingClip, string song, float songAt, string talkingClip, float talkAt, float normalAt)
     {
         c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
@@ -42,6 +45,9 @@ public class GreetingCardTests : SceneTest
         Assert.False(c.silent.activeSelf);
         Assert.Equal("toActivity(fukaType, " + type + ")", Calls.Last());
         Player.Run(songAt - 0.1f);
+        int calls = Calls.Count;
+        c.trackable.SetStatus(TrackableBehaviour.Status.EXTENDED_TRACKED);
+        Assert.Equal(calls, Calls.Count);
         Assert.False(c.music.isPlaying);
         Player.Run(0.2f);
         Assert.Equal(song, c.music.clip.name);
@@ -55,6 +61,7 @@ public class GreetingCardTests : SceneTest
         Player.Run(1f);
         Assert.Equal("health_youxian", Playing(c.baseModel));
 
+        c.trackable.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
         c.trackable.SetStatus(TrackableBehaviour.Status.TRACKED);
         Assert.Equal(greetingClip, Playing(c.greeting));
         Assert.False(c.baseModel.activeSelf);

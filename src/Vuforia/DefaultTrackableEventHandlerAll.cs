@@ -63,6 +63,13 @@ namespace Vuforia
                          newStatus == TrackableBehaviour.Status.TRACKED ||
                          newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
                    {
+                         // A change between two of these statuses is no new find.
+                         if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                               previousStatus == TrackableBehaviour.Status.TRACKED ||
+                               previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                         {
+                               return;
+                         }
                          OnTrackingFound();
                    }
                    else
@@ -163,9 +170,8 @@ namespace Vuforia
 	// Waits one clip length so the talking loop runs as long as the voice.
 	yield return new WaitForSeconds(music.clip.length);
 	mHealthAnimationDealPrefab.GetComponent<Animation>().Play("to_normal");
-	// Starting Wait does not pause this coroutine, so "to_normal" is cut off at once by
-	// "health_youxian".
-	StartCoroutine("Wait");                  
+	// Waits for Wait, so "to_normal" plays 1 s before "health_youxian".
+	yield return StartCoroutine("Wait");                  
 	mHealthAnimationDealPrefab.GetComponent<Animation>().Play("health_youxian");
 	}
 	/**
@@ -173,6 +179,7 @@ namespace Vuforia
 	*
 	*/
        public void transmitParameter(string contentAll){
+            StopAllCoroutines();
             if (music.isPlaying) { 
                         music.Stop ();
                   }
@@ -180,7 +187,7 @@ namespace Vuforia
              char[] sp = s.ToCharArray ();
              // Input without "&" yields one element, and reading arr[1] then throws
              // IndexOutOfRangeException.
-             string[] arr = contentAll.Split (sp);
+             string[] arr = contentAll.Split (sp, 2);
               string beditsub=arr[0];
 		string endEdit=arr [1];
                   if (beditsub.Equals("1") || beditsub.Equals ("2")) {
@@ -225,6 +232,7 @@ namespace Vuforia
         */
        public void  AndroidtoUnity(string functionType)
        {
+              this.functionType = functionType;
               dealFukaTypeAndFunctiontype(functionType);
        }
       /**
@@ -300,7 +308,7 @@ namespace Vuforia
                   } 
              }
 		/// <summary>
-		/// Only delays itself; callers that start it are not delayed.
+		/// Delays only a caller that yields on it; callers that just start it are not delayed.
 		/// </summary>
 		IEnumerator Wait()
 		{

@@ -54,12 +54,18 @@ namespace Vuforia
                                         TrackableBehaviour.Status previousStatus,
                                         TrackableBehaviour.Status newStatus)
         {
-            // DETECTED, TRACKED and EXTENDED_TRACKED all count as found, so a change between two
-            // of them also restarts the greeting sequence; any other status counts as lost.
+            // DETECTED, TRACKED and EXTENDED_TRACKED all count as found; a change between two of
+            // them is no new find. Any other status counts as lost.
             if (newStatus == TrackableBehaviour.Status.DETECTED ||
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+                if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                    previousStatus == TrackableBehaviour.Status.TRACKED ||
+                    previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                {
+                    return;
+                }
                 // mSilentMode is shown only while the card is not recognised.
                 mSilentMode.SetActive(false);
                 OnTrackingFound();

@@ -70,6 +70,13 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+                // A change between two of these statuses is no new find.
+                if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                    previousStatus == TrackableBehaviour.Status.TRACKED ||
+                    previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                {
+                    return;
+                }
                 mSilentMode.SetActive(false);
                 // Set before OnTrackingFound, because dealFukaTypeAndFunctiontype reads it to
                 // choose between the card models and mSilentMode.
@@ -114,8 +121,8 @@ namespace Vuforia
             {
                 music.Stop();
             }
-            // The functionType field is only set where it is declared, so every detection replays
-            // mode "5". AndroidtoUnity's parameter hides this field and never changes it.
+            // Every detection replays the last mode the host sent through AndroidtoUnity, or "5"
+            // before any.
             dealFukaTypeAndFunctiontype(functionType);
             UnitytoAndroid(fukatype);
         }
@@ -242,11 +249,15 @@ namespace Vuforia
         /// </summary>
         public void transmitParameter(string contentAll)
         {
+            StopAllCoroutines();
+            // The introduction is cancelled with its egg and bean models.
+            mHealthAnimationJidan.SetActive(false);
+            mHealthAnimationBian.SetActive(false);
             if (music.isPlaying)
             {
                 music.Stop();
             }
-            string[] param = contentAll.Split("&".ToCharArray());
+            string[] param = contentAll.Split("&".ToCharArray(), 2);
             string picOrVideo = param[0];
             string content = param[1];
             if (picOrVideo.Equals("1") || picOrVideo.Equals("2"))
@@ -309,6 +320,7 @@ namespace Vuforia
 
         public void AndroidtoUnity(string functionType)
         {
+            this.functionType = functionType;
             dealFukaTypeAndFunctiontype(functionType);
         }
 

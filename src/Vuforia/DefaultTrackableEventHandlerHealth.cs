@@ -68,6 +68,13 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+                // A change between two of these statuses is no new find.
+                if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                    previousStatus == TrackableBehaviour.Status.TRACKED ||
+                    previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                {
+                    return;
+                }
                 mSilentMode.SetActive(false);
                 // Must be set before OnTrackingFound, which uses it to pick the card model or
                 // mSilentMode.
@@ -109,8 +116,7 @@ namespace Vuforia
                 music.Stop();
             }
             Debug.Log("OnTrackingFound= " + mTrackableBehaviour.TrackableName + "found");
-            // The field is never reassigned, so each detection replays mode "5", not the last host
-            // command.
+            // Each detection replays the last mode the host sent, or "5" before any.
             dealFukaTypeAndFunctiontype(functionType);
             UnitytoAndroid(fukatype);
         }
@@ -202,11 +208,15 @@ namespace Vuforia
         /// </summary>
         public void transmitParameter(string contentAll)
         {
+            StopAllCoroutines();
+            // The introduction is cancelled with its egg and bean models.
+            mHealthAnimationJidan.SetActive(false);
+            mHealthAnimationBian.SetActive(false);
             if (music.isPlaying)
             {
                 music.Stop();
             }
-            string[] param = contentAll.Split("&".ToCharArray());
+            string[] param = contentAll.Split("&".ToCharArray(), 2);
             string picOrVideo = param[0];
             string content = param[1];
             if (picOrVideo.Equals("1")||picOrVideo.Equals("2"))
@@ -268,6 +278,7 @@ namespace Vuforia
 
         public void AndroidtoUnity(string functionType)
         {
+            this.functionType = functionType;
             dealFukaTypeAndFunctiontype(functionType);
         }
 

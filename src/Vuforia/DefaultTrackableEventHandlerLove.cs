@@ -77,6 +77,13 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+				// A change between two of these statuses is no new find.
+				if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+					previousStatus == TrackableBehaviour.Status.TRACKED ||
+					previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+				{
+					return;
+				}
 				mSilentMode.SetActive (false);
 				// This flag must be set before OnTrackingFound, because the scene dispatch reads
 				// it to choose between the card model and the silent-mode object.
@@ -221,12 +228,16 @@ namespace Vuforia
 
 
         /// <summary>
-        /// Expects "priority&amp;url". Input without '&amp;' throws on the second index, and fields
-        /// after the second are ignored. Priority "1" or "2" plays the URL as speech; anything else
+        /// Expects "priority&amp;url". Input without '&amp;' throws on the second index, and any
+        /// later '&amp;' stays in the url. Priority "1" or "2" plays the URL as speech; anything else
         /// plays it as video.
         /// </summary>
         public void transmitParameter(String contentAll)
         {
+			StopAllCoroutines();
+			// The introduction is cancelled with its egg and bean models.
+			mHealthAnimationJidan.SetActive (false);
+			mHealthAnimationBian.SetActive (false);
 			if (music.isPlaying)
 			{
 				music.Stop();
@@ -234,7 +245,7 @@ namespace Vuforia
 
 			string mark = "&";
 			char[]     spl    = mark.ToCharArray();
-			String[] splitArray   = contentAll.Split(spl);
+			String[] splitArray   = contentAll.Split(spl, 2);
 			string   ai_priorty  = splitArray[0];
 			string   ai_donwload_url = splitArray[1];
 
@@ -298,6 +309,7 @@ namespace Vuforia
 		//Android通知Unity
 		public void AndroidtoUnity (string functionType)
 		{
+			this.functionType = functionType;
             dealFukaTypeAndFunctiontype(functionType);
 		}
         /// <summary>

@@ -65,6 +65,13 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+				// A change between two of these statuses is no new find.
+				if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+					previousStatus == TrackableBehaviour.Status.TRACKED ||
+					previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+				{
+					return;
+				}
 				mSilentMode.SetActive (false);
                 OnTrackingFound();
             }

@@ -52,6 +52,13 @@ namespace Vuforia
 				newStatus == TrackableBehaviour.Status.TRACKED ||
 				newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
 			{
+				// A change between two of these statuses is no new find.
+				if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+					previousStatus == TrackableBehaviour.Status.TRACKED ||
+					previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+				{
+					return;
+				}
 				Debug.Log("OnTrackingFound---财富福");
 				mSilentMode.SetActive(false);
 				// Must be set before OnTrackingFound, because the dispatcher picks the card or the
@@ -90,8 +97,8 @@ namespace Vuforia
 			if (music.isPlaying) {
 				music.Stop ();
 			}
-			// functionType and fukatype are never reassigned here, so finding a card always runs
-			// type "5" (idle loop) and reports 4.
+			// Finding a card runs the last type the host sent, or "5" (idle loop) before any, and
+			// reports 4.
 			dealFukaTypeAndFunctiontype (functionType);
 			UnitytoAndroid (fukatype);
 		}
@@ -187,18 +194,22 @@ namespace Vuforia
 
 
 		/// <summary>
-		/// Expects "type&amp;url". Only the text between the first and second '&amp;' becomes the
-		/// URL, and input with no '&amp;' throws IndexOutOfRangeException at newsplit[1]. Types "1"
+		/// Expects "type&amp;url". All the text after the first '&amp;' becomes the URL, and input
+		/// with no '&amp;' throws IndexOutOfRangeException at newsplit[1]. Types "1"
 		/// and "2" are voice clips; any other type is handed to the video player.
 		/// </summary>
 		public void transmitParameter(string contentAll)
 		{
+			StopAllCoroutines ();
+			// The introduction is cancelled with its egg and bean models.
+			mHealthAnimationJidan.SetActive (false);
+			mHealthAnimationBian.SetActive (false);
 			if (music.isPlaying) {
 				music.Stop ();
 			}
 			string spaceDivide = "&";
 			char[] spaceSeparator = spaceDivide.ToCharArray();
-			string[] newsplit = contentAll.Split(spaceSeparator);
+			string[] newsplit = contentAll.Split(spaceSeparator, 2);
 			string type = newsplit [0];
 			string contentUrl = newsplit [1];
 			if (type.Equals ("1") || type.Equals ("2")) {
@@ -254,10 +265,10 @@ namespace Vuforia
 
 
 		/// <summary>
-		/// The parameter shadows the field, so calls from the host never change the type used on
-		/// card found.
+		/// The host's type is kept for the next card found.
 		/// </summary>
 		public void AndroidtoUnity(string functionType) {
+			this.functionType = functionType;
 
 			dealFukaTypeAndFunctiontype (functionType);
 

@@ -57,6 +57,13 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.TRACKED ||
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
+                // A change between two of these statuses is no new find.
+                if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                    previousStatus == TrackableBehaviour.Status.TRACKED ||
+                    previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                {
+                    return;
+                }
                 // The silent-mode object stands in while no card is visible. Commands "1" and "5"
                 // animate it instead of the card character when isDiscernFuka is false.
                 mSilentMode.SetActive(false);
@@ -97,8 +104,8 @@ namespace Vuforia
             Debug.Log("OnTrackingFound= "
                       + mTrackableBehaviour.TrackableName
                       + "found");
-            // functionType is the field, which stays "5", so every find starts the idle animation
-            // and cancels whatever sequence was running.
+            // functionType is the field, which holds the host's last command or "5" before any, so
+            // every find restarts that command and cancels whatever sequence was running.
             dealFukaTypeAndFunctiontype(functionType);
             UnitytoAndroid(fukatype);
         }
@@ -197,6 +204,10 @@ namespace Vuforia
         //传参
         public void transmitParameter(string contentAll)
         {
+            StopAllCoroutines();
+            // The introduction is cancelled with its egg and bean models.
+            mHealthAnimationJidan.SetActive(false);
+            mHealthAnimationBian.SetActive(false);
             if (music.isPlaying)
             {
                 music.Stop();
@@ -205,8 +216,8 @@ namespace Vuforia
             string testString = "&";
             char[] testChar = testString.ToCharArray();
             // Expects "type&url". Without an '&' there is no second element and indexing [1]
-            // throws. Any text after a second '&' is not part of contentUrl.
-            testCount = contentAll.Split(testChar);
+            // throws. Any text after a second '&' stays part of contentUrl.
+            testCount = contentAll.Split(testChar, 2);
             string contentType = testCount[0];
             string contentUrl = testCount[1];
             // Types "1" and "2" are treated as audio. Every other type goes to the video branch.
@@ -263,6 +274,7 @@ namespace Vuforia
 
         public void AndroidtoUnity(string functionType)
         {
+            this.functionType = functionType;
             dealFukaTypeAndFunctiontype(functionType);
         }
 

@@ -70,8 +70,8 @@ namespace Vuforia
                 {
 
                         // Switching between any two of these three statuses (for example TRACKED
-                        // to EXTENDED_TRACKED) calls OnTrackingFound again. That restarts the idle
-                        // loop and sends another "fukaType" message to Android.
+                        // to EXTENDED_TRACKED) is no new find, so OnTrackingFound runs only when the
+                        // card was lost before.
                         if (newStatus == TrackableBehaviour.Status.DETECTED ||
 
                                 newStatus == TrackableBehaviour.Status.TRACKED ||
@@ -79,6 +79,12 @@ namespace Vuforia
                                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
 
                         {
+                                if (previousStatus == TrackableBehaviour.Status.DETECTED ||
+                                        previousStatus == TrackableBehaviour.Status.TRACKED ||
+                                        previousStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                                {
+                                        return;
+                                }
 
                                 OnTrackingFound();
 
@@ -135,10 +141,9 @@ namespace Vuforia
                                     music.Stop();
                         }
                         Debug.Log("OnTrackingFound= " + this.mTrackableBehaviour.TrackableName + "found" );
-                        // The functionType field is never reassigned, because AndroidtoUnity's
-                        // parameter shadows it. So each time the card is found, the scene resets
-                        // to mode "5" (the health_youxian idle loop), whatever mode Android chose
-                        // earlier.
+                        // The functionType field holds the mode AndroidtoUnity last received, so
+                        // each time the card is found, the scene restarts that mode, or mode "5"
+                        // (the health_youxian idle loop) before Android chose one.
                         dealFukaTypeAndFunctiontype(functionType);
                         // fukatype stays 5 in this class, so Android always receives 5 in found,
                         // lost and zhufu messages.
@@ -256,11 +261,15 @@ namespace Vuforia
                 #endregion
                 #endregion// PRIVATE_METHODS
                 /// <summary>
-                /// Called with one "type&amp;content" string. It stops music first so a voice or
-                /// video does not overlap an earlier clip.
+                /// Called with one "type&amp;content" string. It stops coroutines and music first so
+                /// a voice or video does not overlap an earlier clip.
                 /// </summary>
                 public void transmitParameter(String contentAll)
                 {
+                    StopAllCoroutines();
+                    // The introduction is cancelled with its egg and bean models.
+                    mHealthAnimationJidan.SetActive(false);
+                    mHealthAnimationBian.SetActive(false);
                     if (music.isPlaying)
                     {
                         music.Stop();
@@ -268,9 +277,8 @@ namespace Vuforia
                     char[] separators = "&".ToCharArray();
                     // The expected format is "type&content", for example "1&<voice url>" or
                     // "3&<video path>". With no '&', result[1] throws IndexOutOfRangeException.
-                    // Only result[1] is read, so any text after a second '&' in the content is
-                    // dropped.
-                    string[] result = contentAll.Split(separators); //固定格式处理
+                    // The split stops after the first '&', so a second '&' stays in the content.
+                    string[] result = contentAll.Split(separators, 2); //固定格式处理
                     var fukaType = result[0];
                     var content = result[1];
                     // Only "1" and "2" download a voice clip. Every other type goes to the video
@@ -331,16 +339,17 @@ namespace Vuforia
                 }
         public void AndroidtoUnity(String functionType)
         {
+            this.functionType = functionType;
             dealFukaTypeAndFunctiontype(functionType);
 
         }
         /// <summary>
-        /// Mode changes and transmitParameter only stop the music. Coroutines already running keep
-        /// going, so a pending IntroduceVoice or WaitToZhufu will still switch objects later. Only
-        /// tracking loss stops them.
+        /// Mode changes and transmitParameter stop the music and the coroutines already running, so
+        /// a pending IntroduceVoice or WaitToZhufu cannot switch objects later.
         /// </summary>
         private void dealFukaTypeAndFunctiontype(String functionType)
         {
+            StopAllCoroutines();
             if (music.isPlaying)
             {
 

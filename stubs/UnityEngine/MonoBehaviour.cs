@@ -69,7 +69,8 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in mRoutines.ToArray())
             {
-                if (mRoutines.Contains(coroutine) && Time.frameCount > coroutine.frame && Time.now >= coroutine.until - 1e-4)
+                if (mRoutines.Contains(coroutine) && Time.frameCount > coroutine.frame && Time.now >= coroutine.until - 1e-4
+                    && !mRoutines.Contains(coroutine.nested))
                 {
                     Step(coroutine);
                 }
@@ -96,6 +97,7 @@ namespace UnityEngine
             var wait = coroutine.routine.Current as WaitForSeconds;
             coroutine.frame = Time.frameCount;
             coroutine.until = Time.now + (wait == null ? 0 : wait.seconds);
+            coroutine.nested = coroutine.routine.Current as Coroutine;
         }
     }
 
@@ -104,6 +106,7 @@ namespace UnityEngine
         internal readonly IEnumerator routine;
         internal int frame;
         internal double until;
+        internal Coroutine nested;
 
         internal Coroutine(IEnumerator routine)
         {
