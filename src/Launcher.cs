@@ -97,8 +97,7 @@ public class Launcher : MonoBehaviour
     IEnumerator IntroduceVoice()
     {
         yield return new WaitForSeconds(6f);
-        AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-        music.clip = audioClip;
+        music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
         if (!music.isPlaying)
         {
             music.Play();

@@ -275,8 +275,7 @@ namespace Vuforia
                     mHealthAnimationDealPrefab.GetComponent<Animation>().wrapMode = WrapMode.Loop;
                            // Loads from a Resources folder; a missing asset gives null and Play
                            // then produces no sound.
-                           AudioClip clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
-                           music.clip = clip;
+                           music.clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
                            if (!music.isPlaying) { 
                                   music.Play (); 
                            }
@@ -287,8 +286,7 @@ namespace Vuforia
                     mHealthVideo.SetActive(false);
                     mHealthAnimationDealPrefab.SetActive(true);
                     mHealthAnimationDealPrefab.GetComponent<Animation>().Play("health_zhufu");
-                           AudioClip clip = (AudioClip)Resources.Load("introduce", typeof(AudioClip));
-                           music.clip = clip;
+                           music.clip = (AudioClip)Resources.Load("introduce", typeof(AudioClip));
                            if (!music.isPlaying) { 
                                   music.Play (); 
                            }

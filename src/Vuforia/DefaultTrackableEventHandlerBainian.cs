@@ -127,8 +127,7 @@ namespace Vuforia
             yield return new WaitForSeconds(8f);
 
             // Loaded from a Resources folder each time the sequence reaches this point.
-            AudioClip audioClip = (AudioClip)Resources.Load("GodofWealth",typeof(AudioClip));
-            music.clip = audioClip;
+            music.clip = (AudioClip)Resources.Load("GodofWealth",typeof(AudioClip));
 
             //播放声音
             if (!music.isPlaying)

@@ -192,7 +192,7 @@ namespace Vuforia
             WWW www = new WWW(content);
             yield return www;
             // The clip is streamed, so playback can start before the whole file has arrived.
-            music.clip = (AudioClip)www.GetAudioClip(true, true);
+            music.clip = www.GetAudioClip(true, true);
 
             mBusinessVideo.SetActive(false);
             mHealthBaseAnimationDealPrefab.SetActive(false);
@@ -225,8 +225,7 @@ namespace Vuforia
             yield return new WaitForSeconds(6);
             // Resources.Load returns null when no clip has this name, and Play then has nothing to
             // play.
-            AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-            music.clip = audioClip;
+            music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
             if (!music.isPlaying)
             {
                 music.Play();

@@ -181,7 +181,7 @@ namespace Vuforia
         {
             WWW www = new WWW(content);
             yield return www;
-            music.clip = (AudioClip)www.GetAudioClip(true, true);
+            music.clip = www.GetAudioClip(true, true);
 
             mHealthVideo.SetActive(false);
             mHealthAnimationDealPrefab.SetActive(true);
@@ -328,8 +328,7 @@ namespace Vuforia
                 mHealthAnimationDealPrefab.GetComponent<Animation>().wrapMode = WrapMode.Loop;
                 // Loads a clip from a Resources folder by name; a missing clip gives null and
                 // nothing plays.
-                AudioClip audioClip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
-                music.clip = audioClip;
+                music.clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
                 if (!music.isPlaying)
                 {
                     music.Play();
@@ -373,8 +372,7 @@ namespace Vuforia
         IEnumerator IntroduceVoice()
         {
             yield return new WaitForSeconds(6);
-            AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-            music.clip = audioClip;
+            music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
             if (!music.isPlaying)
             {
                 music.Play();

@@ -365,8 +365,7 @@ namespace Vuforia
 				mHealthBaseAnimationDealPrefab.GetComponent<Animation> ().wrapMode = WrapMode.Loop;
 
 				// The clip is loaded by name from a Resources folder.
-				AudioClip audioClip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
-				music.clip = audioClip;
+				music.clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
 				if (!music.isPlaying)
 				{
 					music.Play();
@@ -415,8 +414,7 @@ namespace Vuforia
 		IEnumerator IntroduceVoice()
 		{
 			yield return new WaitForSeconds(6);
-			AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-			music.clip = audioClip;
+			music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
 			if (!music.isPlaying)
 			{
 				music.Play();

@@ -127,8 +127,7 @@ namespace Vuforia
         {
             yield return new WaitForSeconds(4);
 
-			AudioClip audioClip = (AudioClip)Resources.Load("ValentineDay", typeof(AudioClip));
-			music.clip = audioClip;
+			music.clip = (AudioClip)Resources.Load("ValentineDay", typeof(AudioClip));
 			if (!music.isPlaying)
 			{
 				music.Play();

@@ -317,8 +317,7 @@ namespace Vuforia
 				mHealthBaseAnimationDealPrefab.SetActive (true);
 				mHealthBaseAnimationDealPrefab.GetComponent<Animation> ().CrossFade ("health_hudongshuohua");
 				mHealthBaseAnimationDealPrefab.GetComponent<Animation> ().wrapMode = WrapMode.Loop;
-				AudioClip audioClip = (AudioClip)Resources.Load ("1990",typeof(AudioClip));
-				music.clip = audioClip;
+				music.clip = (AudioClip)Resources.Load ("1990",typeof(AudioClip));
 				if (!music.isPlaying) {
 					music.Play ();
 				}
@@ -357,8 +356,7 @@ namespace Vuforia
 		private IEnumerator IntroduceVoice()
 		{
 			yield return new WaitForSeconds(6);
-			AudioClip audioClip = (AudioClip)Resources.Load ("FenroZaIntroduce",typeof(AudioClip));
-			music.clip = audioClip;
+			music.clip = (AudioClip)Resources.Load ("FenroZaIntroduce",typeof(AudioClip));
 			if (!music.isPlaying) {
 				music.Play ();
 			}

@@ -330,8 +330,7 @@ namespace Vuforia
                 mHealthBaseAnimationDealPrefab.GetComponent<Animation>().wrapMode = WrapMode.Loop;
                 // Loads "1990" from a Resources folder. If no such clip exists, music.clip becomes
                 // null.
-                AudioClip audioClip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
-                music.clip = audioClip;
+                music.clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
                 if (!music.isPlaying)
                 {
                     music.Play();
@@ -381,8 +380,7 @@ namespace Vuforia
         IEnumerator IntroduceVoice()
         {
             yield return new WaitForSeconds(6);
-            AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-            music.clip = audioClip;
+            music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
             if (!music.isPlaying)
             {
                 music.Play();

@@ -386,8 +386,7 @@ namespace Vuforia
                     mHealthBaseAnimationDealPrefab.SetActive(true);
                     mHealthBaseAnimationDealPrefab.GetComponent<Animation>().CrossFade("health_hudongshuohua");
                     mHealthBaseAnimationDealPrefab.GetComponent<Animation>().wrapMode = WrapMode.Loop;//老仆人
-                    AudioClip audioClip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
-                    music.clip = audioClip;
+                    music.clip = (AudioClip)Resources.Load("1990", typeof(AudioClip));
                             if (!music.isPlaying)
                             {
                                 music.Play();
@@ -432,8 +431,7 @@ namespace Vuforia
         private IEnumerator IntroduceVoice()//异步，延迟6s,播放语音
         {
             yield return new WaitForSeconds(6);
-            AudioClip audioClip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
-            music.clip = audioClip;
+            music.clip = (AudioClip)Resources.Load("FenroZaIntroduce", typeof(AudioClip));
             if (!music.isPlaying)
             {
                 music.Play();
