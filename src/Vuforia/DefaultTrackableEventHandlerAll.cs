@@ -183,17 +183,15 @@ namespace Vuforia
             if (music.isPlaying) { 
                         music.Stop ();
                   }
-             string s = "&";
-             char[] sp = s.ToCharArray ();
              // Input without "&" yields one element, and reading arr[1] then throws
              // IndexOutOfRangeException.
-             string[] arr = contentAll.Split (sp, 2);
-              string beditsub=arr[0];
-		string endEdit=arr [1];
-                  if (beditsub.Equals("1") || beditsub.Equals ("2")) {
-                      StartCoroutine (DownloadVoice (endEdit));
+             string[] arr = contentAll.Split ("&".ToCharArray (), 2);
+              string contentType=arr[0];
+		string content=arr [1];
+                  if (contentType.Equals("1") || contentType.Equals ("2")) {
+                      StartCoroutine (DownloadVoice (content));
                   } else {
-                        mHealthVideo.GetComponent<VideoPlaybackBehaviour>().getPath(endEdit);
+                        mHealthVideo.GetComponent<VideoPlaybackBehaviour>().getPath(content);
                         mHealthVideo.SetActive(true);
                         mHealthAnimationDealPrefab.SetActive(false);
                   }

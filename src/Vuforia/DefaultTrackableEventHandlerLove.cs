@@ -228,8 +228,8 @@ namespace Vuforia
 
 
         /// <summary>
-        /// Expects "priority&amp;url". Input without '&amp;' throws on the second index, and any
-        /// later '&amp;' stays in the url. Priority "1" or "2" plays the URL as speech; anything else
+        /// Expects "type&amp;url". Input without '&amp;' throws on the second index, and any
+        /// later '&amp;' stays in the url. Type "1" or "2" plays the URL as speech; anything else
         /// plays it as video.
         /// </summary>
         public void transmitParameter(String contentAll)
@@ -243,16 +243,14 @@ namespace Vuforia
 				music.Stop();
 			}
 
-			string mark = "&";
-			char[]     spl    = mark.ToCharArray();
-			String[] splitArray   = contentAll.Split(spl, 2);
-			string   ai_priorty  = splitArray[0];
-			string   ai_donwload_url = splitArray[1];
+			String[] splitArray   = contentAll.Split("&".ToCharArray(), 2);
+			string   contentType  = splitArray[0];
+			string   contentUrl = splitArray[1];
 
-			if (ai_priorty.Equals("1") || ai_priorty.Equals("2")) {
-                StartCoroutine (DownloadVoice(ai_donwload_url));
+			if (contentType.Equals("1") || contentType.Equals("2")) {
+                StartCoroutine (DownloadVoice(contentUrl));
 			} else {
-				mLoveVideo.GetComponent<global::VideoPlaybackBehaviour>().getPath(ai_donwload_url);
+				mLoveVideo.GetComponent<VideoPlaybackBehaviour>().getPath(contentUrl);
                 mLoveVideo.SetActive(true);
                 mHealthBaseAnimationDealPrefab.SetActive(false);
                 mLoveAnimationDealPrefab.SetActive(false);

@@ -207,9 +207,7 @@ namespace Vuforia
 			if (music.isPlaying) {
 				music.Stop ();
 			}
-			string spaceDivide = "&";
-			char[] spaceSeparator = spaceDivide.ToCharArray();
-			string[] newsplit = contentAll.Split(spaceSeparator, 2);
+			string[] newsplit = contentAll.Split("&".ToCharArray(), 2);
 			string type = newsplit [0];
 			string contentUrl = newsplit [1];
 			if (type.Equals ("1") || type.Equals ("2")) {

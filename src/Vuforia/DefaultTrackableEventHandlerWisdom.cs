@@ -212,14 +212,11 @@ namespace Vuforia
             {
                 music.Stop();
             }
-            string[] testCount;
-            string testString = "&";
-            char[] testChar = testString.ToCharArray();
             // Expects "type&url". Without an '&' there is no second element and indexing [1]
             // throws. Any text after a second '&' stays part of contentUrl.
-            testCount = contentAll.Split(testChar, 2);
-            string contentType = testCount[0];
-            string contentUrl = testCount[1];
+            string[] param = contentAll.Split("&".ToCharArray(), 2);
+            string contentType = param[0];
+            string contentUrl = param[1];
             // Types "1" and "2" are treated as audio. Every other type goes to the video branch.
             if (contentType.Equals("1") || contentType.Equals("2"))
             {

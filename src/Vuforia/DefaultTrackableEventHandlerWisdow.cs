@@ -274,16 +274,15 @@ namespace Vuforia
                     {
                         music.Stop();
                     }
-                    char[] separators = "&".ToCharArray();
                     // The expected format is "type&content", for example "1&<voice url>" or
                     // "3&<video path>". With no '&', result[1] throws IndexOutOfRangeException.
                     // The split stops after the first '&', so a second '&' stays in the content.
-                    string[] result = contentAll.Split(separators, 2); //固定格式处理
-                    var fukaType = result[0];
+                    string[] result = contentAll.Split("&".ToCharArray(), 2); //固定格式处理
+                    var contentType = result[0];
                     var content = result[1];
                     // Only "1" and "2" download a voice clip. Every other type goes to the video
                     // branch, not just 3 to 5.
-                    if (fukaType.Equals("1") || fukaType.Equals("2"))
+                    if (contentType.Equals("1") || contentType.Equals("2"))
                     {
                         StartCoroutine(DownloadVoice(content));
                     }
