@@ -39,10 +39,7 @@ public class Move : MonoBehaviour
     {
         nowTime = DateTime.Now;
 
-        TimeSpan ts1 = new TimeSpan(oldTime.Ticks);
-        TimeSpan ts2 = new TimeSpan(nowTime.Ticks);
-
-        TimeSpan ts = ts2.Subtract(ts1).Duration();
+        TimeSpan ts = nowTime.Subtract(oldTime).Duration();
 
         // Seconds is only the seconds part of the span (0–59), so 70 s of idle reads as 10.
         if (ts.Seconds > 8 && !Input.anyKey)

@@ -10,12 +10,12 @@ public class fumo_animation : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject mCanvas;
+        GameObject canvas;
         // The leading slash matches only a root-level Canvas, and Text must be its direct child,
         // or Start fails.
-        mCanvas = GameObject.Find("/Canvas");
-        Transform panelTransforom = mCanvas.transform.Find("Text");
-        mText = panelTransforom.gameObject;
+        canvas = GameObject.Find("/Canvas");
+        Transform textTransform = canvas.transform.Find("Text");
+        mText = textTransform.gameObject;
         mText.GetComponent<Text>().text = "test";
     }
 

@@ -207,9 +207,9 @@ namespace Vuforia
              // Calls toActivity on Android's current activity through the standard UnityPlayer
              // bridge.
              using (AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-             using (AndroidJavaObject activityJavaClass = javaClass.GetStatic<AndroidJavaObject> ("currentActivity"))
+             using (AndroidJavaObject activity = javaClass.GetStatic<AndroidJavaObject> ("currentActivity"))
              {
-             activityJavaClass.Call ("toActivity","fukaType",fukaType);
+             activity.Call ("toActivity","fukaType",fukaType);
              }
              }
              //通知android AR卡片已经丢失
@@ -218,11 +218,11 @@ namespace Vuforia
 
              Debug.Log("fukaType="+fukaType);
              using (AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-             using (AndroidJavaObject activityJavaClass = javaClass.GetStatic<AndroidJavaObject> ("currentActivity"))
+             using (AndroidJavaObject activity = javaClass.GetStatic<AndroidJavaObject> ("currentActivity"))
              {
              // The type argument is not sent here; the loss notice always carries the fixed pair
              // "fukaLost", "true".
-             activityJavaClass.Call ("toActivity","fukaLost","true"); 
+             activity.Call ("toActivity","fukaLost","true"); 
              }
              }
         /**

@@ -94,8 +94,6 @@ namespace Vuforia
             {
 				mSilentMode.SetActive (true);
 				isDiscernFuka = false; 
-                mSilentMode.SetActive(true);
-				isDiscernFuka = false; 
 				OnTrackingLost();
             }
         }
